@@ -4,7 +4,6 @@ using Elvirix.Helpers;
 using Elvirix.Models;
 using Elvirix.Models.ElvirixRequests;
 using Elvirix.Services.Interfaces;
-using Prism.Services;
 using System;
 using System.Threading.Tasks;
 

@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Input;
 using Elvirix.Services.Interfaces;
-using Prism.Commands;
-using Prism.Common;
 using Prism.Navigation;
-using Prism.Services;
-using Prism.Services.Dialogs;
 using Xamarin.Forms;
 
 namespace Elvirix.ViewModels

@@ -1,5 +1,4 @@
 using Elvirix.Constants;
-using Elvirix.DataTransferObjects;
 using Elvirix.Helpers;
 using Elvirix.Model;
 using Elvirix.Resources.Texts;

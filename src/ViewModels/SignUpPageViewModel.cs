@@ -1,4 +1,3 @@
-using Elvirix.DataTransferObjects;
 using Elvirix.Enums;
 using Elvirix.Extensions;
 using Elvirix.Helpers;
@@ -431,7 +430,9 @@ namespace Elvirix.ViewModels
                 MobileNo = this.MobileNumber,
                 BirthDate = this.DateOfBirth,
                 Email = this.Email,
-                Command = ElvirixCommand.Register.GetStringValue()
+                Command = ElvirixCommand.Register.GetStringValue(),
+                Client = "YOUR_CLIENT_ID",
+                Locking = "YOUR_LOCKING_KEY"
             });
             IsBusy = false;
             // A false result leaves the user on this page with the entered values kept.

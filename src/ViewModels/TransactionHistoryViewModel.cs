@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Elvirix.Model;
 using Elvirix.Services.Interfaces;
-using Prism.Events;
 using Prism.Navigation;
 using Xamarin.Forms;
 

@@ -7,7 +7,6 @@ using Prism.Navigation;
 using Elvirix.ViewModels;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
-using Plugin.Permissions.Abstractions;
 
 namespace Elvirix.Views
 {

@@ -47,7 +47,7 @@ namespace Elvirix.Views
         /// <summary>
         /// Assignment for new language
         /// </summary>
-        private void LanguageSelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void LanguageSelectionChanged(object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
         {
             if (e.Value != null)
             {

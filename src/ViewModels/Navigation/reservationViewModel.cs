@@ -1,4 +1,3 @@
-using Plugin.Geolocator;
 using Prism.Navigation;
 using Xamarin.Forms;
 

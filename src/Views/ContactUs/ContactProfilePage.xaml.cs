@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Elvirix.Views.ContactUs
 {
-    [XamlFilePath("Views\\ContactUs\\ContactProfilePage.xaml")]
     public partial class ContactProfilePage : ContentPage
     {
         /// <summary>

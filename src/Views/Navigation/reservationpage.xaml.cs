@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Elvirix.Views;
-using Prism.Common;
 using Xamarin.Forms.Internals;
 
 namespace Elvirix.Views.Navigation

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Elvirix.Controls
+{
+    /// <summary>
+    /// A frame whose shadow the platform renderer draws.
+    /// </summary>
+    public class CustomShadowFrame : Frame
+    {
+    }
+}

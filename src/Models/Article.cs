@@ -1,0 +1,7 @@
+namespace Elvirix.Models
+{
+    public class Article
+    {
+        public bool IsBookmarked { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Elvirix.Models
+{
+    public class BaseResponseModel
+    {
+        public bool IsSuccess { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Elvirix.Models
+{
+    public class MyProfileModel : BaseResponseModel
+    {
+        public Member Member { get; set; }
+    }
+}

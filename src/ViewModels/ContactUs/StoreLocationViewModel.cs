@@ -1,0 +1,99 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using Elvirix.Models;
+using Elvirix.Services.Interfaces;
+using Elvirix.ViewModels;
+using Prism.Navigation;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Elvirix.Views.ContactUs
+{
+    /// <summary>
+    /// The shop's stores (Contact Us tab): each store can be called, e-mailed, messaged on
+    /// WhatsApp or found on the map.
+    /// </summary>
+    [Preserve(AllMembers = true)]
+    public class StoreLocationViewModel : BaseViewModel
+    {
+        private readonly IElvirixService _elvirixService;
+        private ObservableCollection<StoreInfo> _stores;
+        private bool _isRefreshing;
+
+        #region Constructor
+
+        public StoreLocationViewModel(INavigationService navigationService, IAuthenticationService authenticationService, IElvirixService elvirixService) : base(navigationService, authenticationService)
+        {
+            _elvirixService = elvirixService;
+        }
+
+        #endregion Constructor
+
+        #region Property
+
+        public ObservableCollection<StoreInfo> Stores
+        {
+            get { return _stores; }
+            set { SetProperty(ref _stores, value); }
+        }
+
+        public bool IsRefreshing
+        {
+            get { return _isRefreshing; }
+            set { SetProperty(ref _isRefreshing, value); }
+        }
+
+        #endregion Property
+
+        #region Method
+
+        public Task InitData() => LoadData();
+
+        /// <summary>
+        /// A null result keeps the previous list.
+        /// </summary>
+        public async Task LoadData()
+        {
+            var stores = await _elvirixService.GetStoreInfo();
+            if (stores != null)
+            {
+                Stores = new ObservableCollection<StoreInfo>(stores);
+            }
+        }
+
+        public void OpenGetDirections(StoreInfo storeInfo)
+        {
+            Device.OpenUri(new Uri("https://www.google.com/maps/dir/?api=1&destination=" + Uri.EscapeDataString(storeInfo.Address)));
+        }
+
+        public void Call(string telephone)
+        {
+            Device.OpenUri(new Uri(string.Format("tel:{0}", telephone)));
+        }
+
+        public void Email(string email)
+        {
+            Device.OpenUri(new Uri(string.Format("mailto:{0}", email)));
+        }
+
+        public void WhatappsCall(string telephone)
+        {
+            Device.OpenUri(new Uri(string.Format("whatsapp://send/?phone={0}", telephone)));
+        }
+
+        /// <summary>
+        /// Opens the articles of the store's own category.
+        /// </summary>
+        public async Task GotoStoreListPage(int? categoryId)
+        {
+            NavigationParameters parameters = new NavigationParameters();
+            parameters.Add("WpCategoryId", categoryId);
+            parameters.Add("WpCategoryName", GlobalSettings.WpCategories?.FirstOrDefault(x => x.id == categoryId)?.name);
+            await NavigationService.NavigateAsync("ArticleListPage", parameters);
+        }
+
+        #endregion Method
+    }
+}
