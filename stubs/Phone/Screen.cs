@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.ComboBox;
@@ -37,6 +38,7 @@ namespace Phone
                 verb == "tap" ? Tap(rest) :
                 verb == "back" && rest == "" ? Back() :
                 verb == "tab" ? Tab(rest) :
+                verb == "pull" && rest == "" ? Pull() :
                 "unknown command: " + line);
             HeadlessPlatform.WaitIdle();
             return result;
@@ -152,10 +154,20 @@ namespace Phone
                     return "[check " + (check.IsChecked ? "on" : "off") + ": " + Caption(check) + "]";
                 case SfComboBox combo:
                     return "[combo: " + (string.IsNullOrEmpty(combo.Text) ? "(" + combo.Watermark + ")" : combo.Text) + "]";
+                case WebView web:
+                    // A web page shows as its address; an HTML source shows its text.
+                    return web.Source is UrlWebViewSource url ? "[web: " + url.Url + "]"
+                        : web.Source is HtmlWebViewSource html && !string.IsNullOrEmpty(html.Html) ? Regex.Replace(html.Html, "<[^>]*>", "") : null;
+                case Image image:
+                    return ImageName(image) == null ? null : "[image: " + ImageName(image) + "]";
                 default:
                     return null;
             }
         }
+
+        /// <summary>A picture shows as its file name (a user tells pictures apart by what they show).</summary>
+        static string ImageName(Image image) =>
+            image.Source is FileImageSource file ? file.File : image.Source is UriImageSource uri ? System.IO.Path.GetFileName(uri.Uri.AbsolutePath) : null;
 
         /// <summary>A switch or check box goes by its name, else by the label beside it.</summary>
         static string Caption(View view) => view.StyleId
@@ -173,6 +185,7 @@ namespace Phone
             || string.Equals(target, element.AutomationId, StringComparison.OrdinalIgnoreCase)
             || (element is Label label && string.Equals(target, label.Text ?? label.FormattedText?.ToString(), StringComparison.OrdinalIgnoreCase))
             || (element is Button button && string.Equals(target, button.Text, StringComparison.OrdinalIgnoreCase))
+            || (element is Image image && string.Equals(target, ImageName(image), StringComparison.OrdinalIgnoreCase))
             || ((element is Switch || element is CheckBox) && string.Equals(target, Caption((View)element), StringComparison.OrdinalIgnoreCase));
 
         static string Type(string rest)
@@ -262,6 +275,16 @@ namespace Phone
                 return null;
             }
             return main?.SendBackButtonPressed() == true ? null : "nothing to go back to";
+        }
+
+        /// <summary>The finger pulls the page's list down: its refresh view starts refreshing.</summary>
+        static string Pull()
+        {
+            var refresh = Chain().LastOrDefault()?.Descendants().OfType<RefreshView>().FirstOrDefault();
+            if (refresh == null)
+                return "nothing to pull down here";
+            refresh.IsRefreshing = true;
+            return null;
         }
 
         static string Tab(string title)

@@ -1,7 +1,7 @@
 // Stand-in for the app's servers: the member server (/api/login, /api/member with "Command"), the shop's
 // WordPress content API (/wp-json/wp/v2/categories, posts, users), the store list (/api/stores), the
 // notification server (/notification/get_archive, /notification/savetoken), the device registry
-// (/api/device/update) and the image host (/images/blank.png). State is in memory, seeded from data.json.
+// (/api/device/update) and the image host (/images/<name>.png, all one blank picture). State is in memory, seeded from data.json.
 using System.Buffers.Binary;
 using System.IO.Compression;
 using System.Security.Cryptography;
@@ -42,7 +42,7 @@ public static class ServerHost
         app.MapGet("/notification/get_archive", (string member_id) => { lock (s) return s.GetArchive(member_id); });
         app.MapGet("/notification/savetoken", (HttpRequest r) => { lock (s) return s.SaveToken(r.Query); });
         app.MapPost("/api/device/update", async (HttpRequest r) => { var q = await Body(r); lock (s) return s.UpdateDevice(q); });
-        app.MapGet("/images/blank.png", () => Results.Bytes(png, "image/png"));
+        app.MapGet("/images/{name}.png", (string name) => Results.Bytes(png, "image/png"));
         return app;
     }
 
