@@ -81,7 +81,6 @@ namespace Elvirix
             public const string News = "news";
             public const string Postcategory = "postcategory";
             public const string Promotion = "promotion";
-            public const string Slider = "slider";
             public const string Uncategorized = "uncategorized";
         }
 

@@ -96,7 +96,7 @@ namespace Elvirix.ViewModels
             Task.Run(async () =>
             {
                 IsBusy = true;
-                await LoadSliders(GlobalSettings.Slug.Slider);
+                await LoadSliders(GlobalSettings.Slug.News);
                 var postCategories = await _elvirixService.GetAllPostsByCategory(ElvirixHelpers.GetCategoryId(GlobalSettings.Slug.Postcategory), 20);
                 if (postCategories != null)
                 {
