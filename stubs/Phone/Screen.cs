@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Syncfusion.ListView.XForms;
+using Syncfusion.SfCalendar.XForms;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 
@@ -194,6 +195,15 @@ namespace Phone
             var combo = (SfComboBox)key.e;
             var item = combo.DataSource?.Cast<object>().FirstOrDefault(i => string.Equals(text, string.IsNullOrEmpty(combo.DisplayMemberPath)
                 ? i?.ToString() : i?.GetType().GetProperty(combo.DisplayMemberPath)?.GetValue(i)?.ToString(), StringComparison.OrdinalIgnoreCase));
+            // A date combo box: the finger opens its drop-down and picks the day on the calendar in it.
+            var calendar = combo.Descendants().OfType<SfCalendar>().FirstOrDefault();
+            if (item == null && calendar != null && combo.IsEnabled
+                && DateTime.TryParseExact(text, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out var date))
+            {
+                combo.IsDropDownOpen = true;
+                calendar.Select(date);
+                return null;
+            }
             if (item == null)
                 return "no item " + text + " in " + key.k;
             combo.SelectedItem = item;
