@@ -145,7 +145,7 @@ namespace Phone
                 case Button button:
                     return "[button: " + (string.IsNullOrEmpty(button.Text) ? button.StyleId : button.Text) + "]";
                 case ImageButton imageButton:
-                    return "[button: " + imageButton.StyleId + "]";
+                    return "[button: " + Name(imageButton) + "]";
                 case Switch toggle:
                     return "[switch " + (toggle.IsToggled ? "on" : "off") + ": " + Caption(toggle) + "]";
                 case CheckBox check:
@@ -164,6 +164,9 @@ namespace Phone
         static string Name(ToolbarItem item) =>
             !string.IsNullOrEmpty(item.Text) ? item.Text : item.StyleId ?? (item.IconImageSource as FileImageSource)?.File;
 
+        /// <summary>An image button goes by its name, else by its picture.</summary>
+        static string Name(ImageButton button) => button.StyleId ?? (button.Source as FileImageSource)?.File;
+
         #endregion
 
         #region Doing
@@ -173,6 +176,7 @@ namespace Phone
             || string.Equals(target, element.AutomationId, StringComparison.OrdinalIgnoreCase)
             || (element is Label label && string.Equals(target, label.Text ?? label.FormattedText?.ToString(), StringComparison.OrdinalIgnoreCase))
             || (element is Button button && string.Equals(target, button.Text, StringComparison.OrdinalIgnoreCase))
+            || (element is ImageButton imageButton && string.Equals(target, Name(imageButton), StringComparison.OrdinalIgnoreCase))
             || ((element is Switch || element is CheckBox) && string.Equals(target, Caption((View)element), StringComparison.OrdinalIgnoreCase));
 
         static string Type(string rest)

@@ -102,7 +102,8 @@ namespace Elvirix.ViewModels.Navigation
                     var cardData = parameters["CardInfo"] as CardData;
                     if (cardData != null)
                     {
-                        BindCardData(cardData);
+                        // Off the UI thread, as BindCardData waits for the card details.
+                        await Task.Run(() => BindCardData(cardData));
                     }
                     
                 }

@@ -1,0 +1,116 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Elvirix.Services;
+using FFImageLoading.Forms;
+using Phone;
+using Syncfusion.SfBarcode.XForms;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Elvirix.Tests
+{
+    public class CardTests
+    {
+        const string AliceCard = "6001000000000017", AlicePinEnc = "UC9xpFi8HzFkcZeq84IkuUl1sdDMM5WcrPPKTDf0do8=";
+
+        /// <summary>The page on top of the app's navigation.</summary>
+        static Page Top => HeadlessPlatform.Invoke(() => ((FlyoutPage)Application.Current.MainPage).Detail.Navigation.NavigationStack.Last());
+
+        /// <summary>What the barcodes on the top page encode, as "symbology:value" (the screen shows no barcode's value).</summary>
+        static string[] Barcodes() =>
+            HeadlessPlatform.Invoke(() => Top.Descendants().OfType<SfBarcode>().Select(b => b.Symbology + ":" + b.Text).ToArray());
+
+        static async Task<PhoneSession> OpenMemberCard()
+        {
+            var phone = await PhoneSession.StartAsync();
+            phone.SignIn();
+            phone.Do("tab Profile", "tap Member Card");
+            phone.WaitFor("Exp 12/27");
+            return phone;
+        }
+
+        [Fact]
+        public async Task Member_card_shows_the_first_card_with_its_barcode_qr_code_and_points()
+        {
+            await using var phone = await OpenMemberCard();
+            var screen = phone.WaitFor("1250");
+            Assert.Contains("- Member ID", screen);
+            Assert.Equal(new[] { "Code128C:" + AliceCard, "QRCode:" + AliceCard }, Barcodes());
+            var image = HeadlessPlatform.Invoke(() => Top.Descendants().OfType<CachedImage>().Select(i => i.Source).OfType<UriImageSource>().Single());
+            Assert.EndsWith("/images/blank.png", image.Uri.ToString());
+        }
+
+        [Fact]
+        public async Task My_cards_lists_the_members_cards_and_a_tap_opens_the_card()
+        {
+            await using var phone = await PhoneSession.StartAsync();
+            phone.SignIn();
+            phone.WaitFor("1250");
+            phone.Do("tap Points");
+            var screen = phone.WaitFor(AliceCard);
+            Assert.Contains("WELCOME, Alice Tan", screen);
+            Assert.Contains("Mobile No: 0123456789", screen);
+            phone.Do("tap " + AliceCard);
+            phone.WaitFor("Exp 12/27");
+            Assert.Contains("Code128C:" + AliceCard, Barcodes());
+        }
+
+        [Fact]
+        public async Task Redemption_pin_shows_the_cards_encrypted_pin_as_a_qr_code()
+        {
+            await using var phone = await OpenMemberCard();
+            phone.Do("tap Redemption Pin");
+            Assert.Equal(new[] { "QRCode:" + AlicePinEnc }, Barcodes());
+            phone.Do("tap Close");
+            Assert.StartsWith("# Profile", phone.WaitFor("Exp 12/27"));
+        }
+
+        [Fact]
+        public async Task Transactions_show_invoice_value_coloured_by_sign_type_and_date()
+        {
+            await using var phone = await OpenMemberCard();
+            phone.Do("tap Transaction History");
+            var screen = phone.WaitFor("INV-09300");
+            Assert.Contains("INV-10045\n320\nPurchase\n2025-03-02 14:21\nRDM-00871\n-500\nRedemption\n2025-02-20 11:05", screen);
+            var colours = HeadlessPlatform.Invoke(() => Top.Descendants().OfType<Label>().Where(l => l.Text == "320" || l.Text == "-500").Select(l => l.TextColor).ToArray());
+            Assert.Equal(new[] { "Green", "Red" }.Select(k => (Color)Application.Current.Resources[k]), colours);
+        }
+
+        [Fact]
+        public async Task Vouchers_show_their_dates_and_a_tap_shows_their_qr_codes()
+        {
+            await using var phone = await OpenMemberCard();
+            phone.Do("tap My Vouchers");
+            Assert.Contains("RM10\nValid: 2025-03-01\nExpire: 2025-12-31", phone.WaitFor("RM25"));
+            phone.Do("tap RM10");
+            phone.WaitFor("RM 25");
+            Assert.Equal(new[] { "QRCode:EV2025000101", "QRCode:EV2025000102" }, Barcodes());
+            phone.Do("tap Close");
+            Assert.StartsWith("# My Vouchers", phone.Screen);
+        }
+
+        [Fact]
+        public async Task Change_card_pin_checks_the_fields_and_the_server_keeps_the_new_pin()
+        {
+            await using var phone = await OpenMemberCard();
+            var screen = phone.Do("tap Change Card Pin", "tap SUBMIT");
+            Assert.Contains("PIN is required !", screen);
+            Assert.Contains("Confirm PIN is required !", screen);
+            screen = phone.Do("type New PIN 4321", "type Confirm New PIN 1234", "tap SUBMIT");
+            Assert.Contains("The Confirm PIN must equal to the PIN !", screen);
+
+            screen = phone.Do("type Confirm New PIN 4321", "tap SUBMIT");
+            Assert.Contains("[alert] Info: Your Pin Successfully Changed", phone.Output);
+            Assert.StartsWith("# Profile", screen);
+            phone.Do("back", "tap Member Card", "tap Redemption Pin");
+            Assert.DoesNotContain("QRCode:" + AlicePinEnc, Barcodes());
+
+            // The session ends on the server (signed out elsewhere): the server refuses the change.
+            phone.Do("tap Close", "tap Change Card Pin");
+            await new AuthenticationService(new RequestService(), null).Logout();
+            screen = phone.Do("type New PIN 1111", "type Confirm New PIN 1111", "tap SUBMIT");
+            Assert.Contains("[alert] Info: Invalid Pin", phone.Output);
+            Assert.StartsWith("# Change Card PIN", screen);
+        }
+    }
+}
