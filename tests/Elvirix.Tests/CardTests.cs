@@ -66,6 +66,18 @@ namespace Elvirix.Tests
         }
 
         [Fact]
+        public async Task Stamp_and_loyalty_pages_open_through_the_card_page_commands_that_no_tile_binds()
+        {
+            await using var phone = await OpenMemberCard();
+            var card = HeadlessPlatform.Invoke(() => (ViewModels.Navigation.MemberCardDetailViewModel)Top.BindingContext);
+            HeadlessPlatform.Invoke(() => card.MyStampsCommand.Execute(null));
+            Assert.Contains("Bakery Stamp Card\n7 of 8", phone.WaitFor("Free Gift: 1 free coffee"));
+            phone.Do("back");
+            HeadlessPlatform.Invoke(() => card.ViewProgrameCommand.Execute(null));
+            phone.WaitFor("[web: http://www.rewards-shop.example]");
+        }
+
+        [Fact]
         public async Task Transactions_show_invoice_value_coloured_by_sign_type_and_date()
         {
             await using var phone = await OpenMemberCard();
