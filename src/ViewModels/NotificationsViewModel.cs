@@ -9,19 +9,17 @@ using Xamarin.Forms.Internals;
 namespace Elvirix.ViewModels
 {
     /// <summary>
-    /// Inbox: the archived notifications; a tapped one is shown in full.
+    /// Inbox: the archived notifications.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class NotificationsViewModel : BaseViewModel
     {
         private readonly IElvirixService _elvirixService;
-        private readonly IDialogService _dialogService;
         private ObservableCollection<NotificationItem> _notifications;
 
-        public NotificationsViewModel(INavigationService navigationService, IAuthenticationService authenticationService, IElvirixService elvirixService, IDialogService dialogService) : base(navigationService, authenticationService)
+        public NotificationsViewModel(INavigationService navigationService, IAuthenticationService authenticationService, IElvirixService elvirixService) : base(navigationService, authenticationService)
         {
             _elvirixService = elvirixService;
-            _dialogService = dialogService;
             ItemSelectedCommand = new Command(ItemSelected);
         }
 
@@ -50,10 +48,9 @@ namespace Elvirix.ViewModels
             }
         }
 
-        private async void ItemSelected(object obj)
+        private void ItemSelected(object selectedItem)
         {
-            var notification = (NotificationItem)obj;
-            await _dialogService.ShowAlertAsync(notification.message, notification.title, "Ok");
+
         }
     }
 }
