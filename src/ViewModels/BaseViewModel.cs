@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Elvirix.Services.Interfaces;
 using Prism.Mvvm;
@@ -48,6 +50,17 @@ namespace Elvirix.ViewModels
         public ICommand GoBackCommand { get; }
 
         #endregion Property
+
+        /// <summary>
+        /// Opens the article list of a WordPress category, titled with the category's name.
+        /// </summary>
+        public async Task GotoArticlesListPage(int? categoryId)
+        {
+            NavigationParameters parameters = new NavigationParameters();
+            parameters.Add("WpCategoryId", categoryId);
+            parameters.Add("WpCategoryName", GlobalSettings.WpCategories?.FirstOrDefault(x => x.id == categoryId)?.name);
+            await NavigationService.NavigateAsync("ArticleListPage", parameters);
+        }
 
         public virtual void OnNavigatedFrom(INavigationParameters parameters)
         {

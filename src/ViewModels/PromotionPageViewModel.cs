@@ -84,14 +84,6 @@ namespace Elvirix.ViewModels
             await NavigationService.NavigateAsync("SliderDetailPage", parameters);
         }
 
-        public async Task GotoArticlesListPage(int? categoryId)
-        {
-            NavigationParameters parameters = new NavigationParameters();
-            parameters.Add("WpCategoryId", categoryId);
-            parameters.Add("WpCategoryName", GlobalSettings.WpCategories?.FirstOrDefault(x => x.id == categoryId)?.name);
-            await NavigationService.NavigateAsync("ArticleListPage", parameters);
-        }
-
         #endregion Method
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Threading.Tasks;
 using Elvirix.Models;
 using Elvirix.Services.Interfaces;
@@ -86,13 +85,7 @@ namespace Elvirix.Views.ContactUs
         /// <summary>
         /// Opens the articles of the store's own category.
         /// </summary>
-        public async Task GotoStoreListPage(int? categoryId)
-        {
-            NavigationParameters parameters = new NavigationParameters();
-            parameters.Add("WpCategoryId", categoryId);
-            parameters.Add("WpCategoryName", GlobalSettings.WpCategories?.FirstOrDefault(x => x.id == categoryId)?.name);
-            await NavigationService.NavigateAsync("ArticleListPage", parameters);
-        }
+        public Task GotoStoreListPage(int? categoryId) => GotoArticlesListPage(categoryId);
 
         #endregion Method
     }
