@@ -192,7 +192,7 @@ namespace Elvirix.ViewModels
                 var myCards = await _elvirixService.GetMyCards();
 
                 // Entering the app needs all three: a non-null result, a successful login and at
-                // least one card.
+                // least one card; otherwise the login is refused as "Invalid Login".
                 if (result != null && result.LoginSuccess && myCards.HasCard)
                 {
                     GlobalSettings.SessionExpired = false;
@@ -213,6 +213,11 @@ namespace Elvirix.ViewModels
                         await RegisterOrUpdateDeviceInfo(GlobalSettings.DeviceToken, result.MemberID);
                     }
                     await GotoApp();
+                }
+                else
+                {
+                    await _dialogService.ShowAlertAsync("Invalid Login", "Info", "Ok");
+                    IsBusy = false;
                 }
             }
             catch (Exception)

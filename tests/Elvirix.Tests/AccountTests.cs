@@ -47,6 +47,12 @@ namespace Elvirix.Tests
             GlobalSettings.UserInfo = session;
             phone.Launch();
             phone.WaitFor("Forgot Password?");
+            // The run-out session is still stored: a wrong password is refused all the same and frees the page.
+            var outputBefore = phone.Output.Length;
+            screen = phone.Do("type Your email " + PhoneSession.AliceEmail, "type Password wrong", "tap Sign In");
+            Assert.Contains("[alert] Info: Invalid Login", phone.Output.Substring(outputBefore));
+            Assert.DoesNotContain("[busy]", screen);
+            phone.SignIn();
         }
 
         [Fact]
