@@ -8,6 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Syncfusion.ListView.XForms;
+using Syncfusion.SfBarcode.XForms;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
@@ -118,7 +119,8 @@ namespace Phone
         /// <summary>The visible elements in screen order, each with the line it shows (or null).</summary>
         static IEnumerable<(Element, string)> Visible(Element element)
         {
-            if (element is VisualElement visual && !visual.IsVisible)
+            // An element that is hidden or fully transparent neither shows nor takes a tap.
+            if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity == 0))
                 yield break;
             yield return (element, Line(element));
             var list = element is ItemsView || element is SfListView;
@@ -161,6 +163,10 @@ namespace Phone
                         : web.Source is HtmlWebViewSource html && !string.IsNullOrEmpty(html.Html) ? Regex.Replace(html.Html, "<[^>]*>", "") : null;
                 case Image image:
                     return ImageName(image) == null ? null : "[image: " + ImageName(image) + "]";
+                case SfBarcode barcode:
+                    return "[barcode " + barcode.Symbology + ": " + barcode.Text + "]";
+                case ActivityIndicator indicator:
+                    return indicator.IsRunning ? "[busy]" : null;
                 default:
                     return null;
             }

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Elvirix.Services;
 using FFImageLoading.Forms;
 using Phone;
-using Syncfusion.SfBarcode.XForms;
 using Xamarin.Forms;
 using Xunit;
 
@@ -15,10 +14,6 @@ namespace Elvirix.Tests
 
         /// <summary>The page on top of the app's navigation.</summary>
         static Page Top => HeadlessPlatform.Invoke(() => ((FlyoutPage)Application.Current.MainPage).Detail.Navigation.NavigationStack.Last());
-
-        /// <summary>What the barcodes on the top page encode, as "symbology:value" (the screen shows no barcode's value).</summary>
-        static string[] Barcodes() =>
-            HeadlessPlatform.Invoke(() => Top.Descendants().OfType<SfBarcode>().Select(b => b.Symbology + ":" + b.Text).ToArray());
 
         static async Task<PhoneSession> OpenMemberCard()
         {
@@ -34,8 +29,7 @@ namespace Elvirix.Tests
         {
             await using var phone = await OpenMemberCard();
             var screen = phone.WaitFor("1250");
-            Assert.Contains("- Member ID", screen);
-            Assert.Equal(new[] { "Code128C:" + AliceCard, "QRCode:" + AliceCard }, Barcodes());
+            Assert.Contains("Exp 12/27 | [barcode Code128C: " + AliceCard + "]\n- [barcode QRCode: " + AliceCard + "] | Member ID", screen);
             var image = HeadlessPlatform.Invoke(() => Top.Descendants().OfType<CachedImage>().Select(i => i.Source).OfType<UriImageSource>().Single());
             Assert.EndsWith("/images/blank.png", image.Uri.ToString());
         }
@@ -51,16 +45,14 @@ namespace Elvirix.Tests
             Assert.Contains("WELCOME, Alice Tan", screen);
             Assert.Contains("Mobile No: 0123456789", screen);
             phone.Do("tap " + AliceCard);
-            phone.WaitFor("Exp 12/27");
-            Assert.Contains("Code128C:" + AliceCard, Barcodes());
+            phone.WaitFor("[barcode Code128C: " + AliceCard + "]");
         }
 
         [Fact]
         public async Task Redemption_pin_shows_the_cards_encrypted_pin_as_a_qr_code()
         {
             await using var phone = await OpenMemberCard();
-            phone.Do("tap Redemption Pin");
-            Assert.Equal(new[] { "QRCode:" + AlicePinEnc }, Barcodes());
+            Assert.Contains("[barcode QRCode: " + AlicePinEnc + "]", phone.Do("tap Redemption Pin"));
             phone.Do("tap Close");
             Assert.StartsWith("# Profile", phone.WaitFor("Exp 12/27"));
         }
@@ -95,8 +87,7 @@ namespace Elvirix.Tests
             phone.Do("tap My Vouchers");
             Assert.Contains("RM10\nValid: 2025-03-01\nExpire: 2025-12-31", phone.WaitFor("RM25"));
             phone.Do("tap RM10");
-            phone.WaitFor("RM 25");
-            Assert.Equal(new[] { "QRCode:EV2025000101", "QRCode:EV2025000102" }, Barcodes());
+            Assert.Contains("[barcode QRCode: EV2025000101]", phone.WaitFor("[barcode QRCode: EV2025000102]"));
             phone.Do("tap Close");
             Assert.StartsWith("# My Vouchers", phone.Screen);
         }
@@ -114,8 +105,9 @@ namespace Elvirix.Tests
             screen = phone.Do("type Confirm New PIN 4321", "tap SUBMIT");
             Assert.Contains("[alert] Info: Your Pin Successfully Changed", phone.Output);
             Assert.StartsWith("# Profile", screen);
-            phone.Do("back", "tap Member Card", "tap Redemption Pin");
-            Assert.DoesNotContain("QRCode:" + AlicePinEnc, Barcodes());
+            screen = phone.Do("back", "tap Member Card", "tap Redemption Pin");
+            Assert.Contains("[barcode QRCode: ", screen);
+            Assert.DoesNotContain(AlicePinEnc, screen);
 
             // The session ends on the server (signed out elsewhere): the server refuses the change.
             phone.Do("tap Close", "tap Change Card Pin");
