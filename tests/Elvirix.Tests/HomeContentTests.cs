@@ -85,14 +85,16 @@ namespace Elvirix.Tests
         }
 
         [Fact]
-        public async Task Member_benefits_show_three_slides_and_next_or_skip_lead_home()
+        public async Task Member_benefits_show_three_slides_with_done_on_the_last_and_done_or_skip_lead_home()
         {
             await using var phone = await StartOnProfileTab();
             phone.Do("tap Member Benefits");
-            phone.WaitFor("Membership\nFree To Join");
-            Assert.Contains("Reward\nCollect point", phone.Do("tap NEXT"));
-            Assert.Contains("Announcement\nGet News", phone.Do("tap NEXT"));
-            phone.Do("tap NEXT");
+            Assert.StartsWith("# OnBoardingGradientPage\n[button: Skip]", phone.WaitFor("Membership\nFree To Join"));
+            Assert.Contains("Reward\nCollect point for every purchase, get E-Voucher and exclusive deal\n[button: NEXT]", phone.Do("tap NEXT"));
+            var screen = phone.Do("tap NEXT");
+            Assert.Contains("Announcement\nGet News, Offer and Promotion update here\n[button: DONE]", screen);
+            Assert.DoesNotContain("Skip", screen);
+            phone.Do("tap DONE");
             phone.WaitFor("tabs: [Home]");
 
             phone.Do("tab Profile", "tap Member Benefits", "tap Skip");

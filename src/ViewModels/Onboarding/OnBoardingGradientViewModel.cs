@@ -141,7 +141,11 @@ namespace Elvirix.ViewModels.Onboarding
         public int SelectedIndex
         {
             get { return selectedIndex; }
-            set { SetProperty(ref selectedIndex, value); }
+            set
+            {
+                SetProperty(ref selectedIndex, value);
+                ValidateSelection();
+            }
         }
 
         /// <summary>
