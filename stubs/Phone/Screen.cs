@@ -7,9 +7,11 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using PanCardView;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfBarcode.XForms;
 using Syncfusion.SfCalendar.XForms;
+using Syncfusion.SfRotator.XForms;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 
@@ -41,6 +43,7 @@ namespace Phone
                 verb == "back" && rest == "" ? Back() :
                 verb == "tab" ? Tab(rest) :
                 verb == "pull" && rest == "" ? Pull() :
+                verb == "swipe" && (rest == "next" || rest == "back") ? Swipe(rest == "next" ? 1 : -1) :
                 "unknown command: " + line);
             HeadlessPlatform.WaitIdle();
             return result;
@@ -305,6 +308,21 @@ namespace Phone
                 return "nothing to pull down here";
             refresh.IsRefreshing = true;
             return null;
+        }
+
+        /// <summary>The finger swipes the page's first carousel on by one item, or back.</summary>
+        static string Swipe(int step)
+        {
+            var page = Chain().LastOrDefault();
+            var carousel = page == null ? null : Visible(page).Select(e => e.Item1).FirstOrDefault(e => e is CardsView || e is SfRotator);
+            if (carousel is CardsView cards)
+                cards.Swipe(step);
+            else if (carousel is SfRotator rotator && rotator.EnableSwiping && rotator.ItemsSource?.Cast<object>().Count() is int count && count > 0)
+            {
+                var index = rotator.SelectedIndex + step;
+                rotator.SelectedIndex = rotator.EnableLooping ? (index % count + count) % count : Math.Max(0, Math.Min(count - 1, index));
+            }
+            return carousel == null ? "no carousel to swipe here" : null;
         }
 
         static string Tab(string title)

@@ -49,9 +49,11 @@ namespace Elvirix.Tests
             phone.WaitFor("[entry: (Your email)]");
             phone.Do("back");
 
-            // The slider shows the latest news post; its tap opens the post's address.
+            // The slider shows the latest news post first; a slide's tap opens its post's address.
             phone.Do("tap opening-hours-during-ramadan.png");
             phone.WaitFor("# Details\n[web: " + Base + "/opening-hours-during-ramadan/]");
+            phone.Do("back", "swipe next", "tap new-menu-for-2025.png");
+            phone.WaitFor("# Details\n[web: " + Base + "/new-menu-for-2025/]");
             phone.Do("back", "tap outlet.png");
             phone.WaitFor("Sunway Pyramid");
         }
@@ -82,6 +84,8 @@ namespace Elvirix.Tests
             phone.WaitFor("[image: buy-one-free-one-latte.png]");
             phone.Do("tap buy-one-free-one-latte.png");
             phone.WaitFor("[web: " + Base + "/buy-one-free-one-latte/]");
+            phone.Do("back", "swipe next", "tap double-points-weekend.png");
+            phone.WaitFor("[web: " + Base + "/double-points-weekend/]");
         }
 
         [Fact]
@@ -94,7 +98,9 @@ namespace Elvirix.Tests
             var screen = phone.Do("tap NEXT");
             Assert.Contains("Announcement\nGet News, Offer and Promotion update here\n[button: DONE]", screen);
             Assert.DoesNotContain("Skip", screen);
-            phone.Do("tap DONE");
+            // A swipe moves the slides as NEXT does.
+            Assert.Contains("[button: Skip]\n[image: transfer.png]", phone.Do("swipe back"));
+            phone.Do("swipe next", "tap DONE");
             phone.WaitFor("tabs: [Home]");
 
             phone.Do("tab Profile", "tap Member Benefits", "tap Skip");
