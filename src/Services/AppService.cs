@@ -32,7 +32,7 @@ namespace Elvirix.Services
             }
             var endpoint = new UriBuilder(GlobalSettings.PostsByCategoryEndpoint)
             {
-                Query = $"?categories= {categoryId}&per_page={pageSize}"
+                Query = $"?categories={categoryId}&per_page={pageSize}"
             };
 
             return await _requestService.GetAsync<IEnumerable<Post>>(endpoint.ToString());

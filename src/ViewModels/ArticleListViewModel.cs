@@ -95,8 +95,6 @@ namespace Elvirix.ViewModels
         }
 
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
         /// <summary>
         /// Assigning the same collection instance again raises no notification.
         /// </summary>
@@ -127,7 +125,7 @@ namespace Elvirix.ViewModels
         /// </summary>
         public void NotifyPropertyChanged([CallerMemberName] string propertyName = null)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            RaisePropertyChanged(propertyName);
         }
 
         void MenuClicked(object obj)

@@ -85,9 +85,7 @@ namespace Elvirix.ViewModels
             get { return _redemptionPin; }
             set
             {
-                // The change notification is raised under the name "VoucherNo", so only bindings
-                // to that name are told of updates.
-                SetProperty(ref _redemptionPin, value, "VoucherNo");
+                SetProperty(ref _redemptionPin, value);
             }
         }
     }

@@ -19,11 +19,6 @@ namespace Elvirix.ViewModels.Login
             SignUpCommand = new Command(SignUpClicked);
         }
 
-        /// <summary>
-        /// Change notifications for the password properties are raised through this event.
-        /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
-
         public Command SubmitCommand { get; set; }
         public Command SignUpCommand { get; set; }
         
@@ -89,7 +84,7 @@ namespace Elvirix.ViewModels.Login
         /// </summary>
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            RaisePropertyChanged(propertyName);
         }
 
         private void SubmitClicked(object obj)

@@ -86,8 +86,8 @@ namespace Elvirix.ViewModels.Onboarding
                 GlobalSettings.WpCategories = categories.ToList();
             }
             var postList = await _elvirixService.GetAllPostsByCategory(ElvirixHelpers.GetCategoryId(GlobalSettings.Slug.Walkthrough), 20);
-            // Posts are returned in ascending slug order.
-            return postList.OrderBy(x => x.slug)?.ToList();
+            // Posts are returned in ascending slug order; a null result stays null.
+            return postList?.OrderBy(x => x.slug).ToList();
         }
 
         
