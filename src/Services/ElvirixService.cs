@@ -41,10 +41,10 @@ namespace Elvirix.Services
             if (!categoryId.HasValue)
                 return null;
             // The query is built with per_page set from pageSize, e.g. category 7 with the default
-            // gives categories= 7&per_page=20, including the space after the equals sign.
+            // gives categories=7&per_page=20.
             var request = new UriBuilder(GlobalSettings.PostsByCategoryEndpoint)
             {
-                Query = string.Format("?categories= {0}&per_page={1}", categoryId.Value, pageSize)
+                Query = string.Format("?categories={0}&per_page={1}", categoryId.Value, pageSize)
             }.ToString();
 
             return await _requestService.GetAsync<IEnumerable<Post>>(request);
@@ -342,7 +342,7 @@ namespace Elvirix.Services
             // passed as the query string.
             var uri = new UriBuilder(GlobalSettings.BaseNotificationEnpoint +"/get_archive")
             {
-                Query = new { member_id = "YOUR_MEMBER_ID" }.GetQueryString()
+                Query = new { member_id = GlobalSettings.UserInfo?.MemberID }.GetQueryString()
             }.ToString();
        
             return await _requestService.GetAsync<NotificationResponseModel>(uri);
@@ -353,7 +353,7 @@ namespace Elvirix.Services
             // including the fixed version value.
             var uri = new UriBuilder(GlobalSettings.BaseNotificationEnpoint + "/savetoken")
             {
-                Query = new { member_id = "YOUR_MEMBER_ID", device_no = deviceToken, device_type = deviceType, info = info, version = "1122" }.GetQueryString()
+                Query = new { member_id = GlobalSettings.UserInfo?.MemberID, device_no = deviceToken, device_type = deviceType, info = info, version = "1122" }.GetQueryString()
             }.ToString();
 
             return await _requestService.GetAsync<BaseNotificationResponseModel>(uri);

@@ -132,9 +132,8 @@ namespace Elvirix.ViewModels
         #endregion Property
 
         /// <summary>
-        /// Sends the push token, member ID, device ID and saved user name to the device-info
-        /// endpoint. The reply is not used. GlobalSettings.UserName is set in LoginClicked only
-        /// when remember-me is on.
+        /// Sends the push token, member ID, device ID and the e-mail just signed in with to the
+        /// device-info endpoint. The reply is not used.
         /// </summary>
         private async Task RegisterOrUpdateDeviceInfo(string deviceToken, string memberId)
         {
@@ -144,7 +143,7 @@ namespace Elvirix.ViewModels
                 MemberId = memberId,
                 Token = deviceToken,
                 DeviceId = CrossDeviceInfo.Current.Id,
-                Email = GlobalSettings.UserName
+                Email = Email
             };
             await _requestService.PostAsync<DeviceInfo, string>(url, deviceInfo);
         }

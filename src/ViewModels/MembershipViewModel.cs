@@ -123,15 +123,15 @@ namespace Elvirix.ViewModels
 
         /// <summary>
         /// Signs out through the service first, then clears the cached user and the remember-me
-        /// flag. The relative "LoginPage" URI pushes onto the current stack rather than resetting
-        /// it.
+        /// flag. The absolute URI replaces the signed-in pages with the sign-in page, as at the
+        /// start, so back does not return to them.
         /// </summary>
         public async Task Logout()
         {
             await AuthenticationService.Logout();
             GlobalSettings.UserInfo = null;
             GlobalSettings.RememberMe = false;
-            await NavigationService.NavigateAsync("LoginPage");
+            await NavigationService.NavigateAsync("app:///NavigationPage/LoginPage");
         }
 
         private async void EditButtonClicked(object obj)

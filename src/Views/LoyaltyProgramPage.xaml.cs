@@ -17,7 +17,7 @@ namespace Elvirix.Views
             // the field is null.
             loyaltyPage.Source =new UrlWebViewSource
             {
-                Url = "http://www.rewards-shop.example"
+                Url = "https://www.rewards-shop.example"
             };
         }
     }

@@ -39,7 +39,7 @@ public static class ServerHost
         app.MapGet("/wp-json/wp/v2/posts", (HttpRequest r) => { lock (s) return s.GetPosts(r.Query, Base(r)); });
         app.MapGet("/wp-json/wp/v2/users/{id:int}", (int id, HttpRequest r) => { lock (s) return s.GetUser(id, Base(r)); });
         app.MapGet("/api/stores", (HttpRequest r) => { lock (s) return s.Stores.Select(x => x with { ImagePath = Abs(Base(r), x.ImagePath) }).ToList(); });
-        app.MapGet("/notification/get_archive", (string member_id) => { lock (s) return s.GetArchive(member_id); });
+        app.MapGet("/notification/get_archive", (HttpRequest r) => { lock (s) return s.GetArchive(r.Query["member_id"]); });
         app.MapGet("/notification/savetoken", (HttpRequest r) => { lock (s) return s.SaveToken(r.Query); });
         app.MapPost("/api/device/update", async (HttpRequest r) => { var q = await Body(r); lock (s) return s.UpdateDevice(q); });
         app.MapGet("/images/{name}.png", (string name) => Results.Bytes(png, "image/png"));

@@ -170,11 +170,16 @@ namespace Elvirix.Tests
         public async Task Log_out_closes_the_session_on_the_server_and_shows_the_sign_in_page()
         {
             await using var phone = await PhoneSession.StartAsync();
+            using var sent = new SentRequests();
             phone.SignIn();
+            // Signed in without Remember me: the device is registered under the e-mail just typed.
+            Assert.Contains("\"Email\":\"" + PhoneSession.AliceEmail + "\"", Assert.Single(sent.To("/api/device/update")));
             var session = GlobalSettings.UserInfo;
             phone.Do("tab Profile", "tap Logout");
             phone.WaitFor("Forgot Password?");
             Assert.Null(GlobalSettings.UserInfo);
+            // The sign-in page replaces the member's pages: back does not return to them.
+            Assert.Equal("nothing to go back to", Phone.Screen.Do("back"));
 
             GlobalSettings.UserInfo = session;
             Assert.False((await new ElvirixService(new RequestService(), null).GetMyCards()).IsSuccess);
