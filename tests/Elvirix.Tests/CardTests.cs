@@ -32,6 +32,13 @@ namespace Elvirix.Tests
             Assert.Contains("Exp 12/27 | [barcode Code128C: " + AliceCard + "]\n- [barcode QRCode: " + AliceCard + "] | Member ID", screen);
             var image = HeadlessPlatform.Invoke(() => Top.Descendants().OfType<CachedImage>().Select(i => i.Source).OfType<UriImageSource>().Single());
             Assert.EndsWith("/images/blank.png", image.Uri.ToString());
+
+            // Offline, the card fails to load: the page stays open and unbound, and no spinner is left running.
+            GlobalSettings.ServerBaseUrl = "http://127.0.0.1:9";
+            screen = phone.Do("back", "tap Member Card");
+            Assert.StartsWith("# Profile", screen);
+            Assert.DoesNotContain("[busy]", screen);
+            Assert.DoesNotContain("[crash]", phone.Output);
         }
 
         [Fact]
@@ -66,7 +73,7 @@ namespace Elvirix.Tests
             Assert.Contains("Bakery Stamp Card\n7 of 8", phone.WaitFor("Free Gift: 1 free coffee"));
             phone.Do("back");
             HeadlessPlatform.Invoke(() => card.ViewProgrameCommand.Execute(null));
-            phone.WaitFor("[web: http://www.rewards-shop.example]");
+            phone.WaitFor("[web: https://www.rewards-shop.example]");
         }
 
         [Fact]
@@ -90,6 +97,16 @@ namespace Elvirix.Tests
             Assert.Contains("[barcode QRCode: EV2025000101]", phone.WaitFor("[barcode QRCode: EV2025000102]"));
             phone.Do("tap Close");
             Assert.StartsWith("# My Vouchers", phone.Screen);
+
+            // Before the first card has loaded, and when loading it fails offline, a tap on a voucher does nothing.
+            var vouchers = HeadlessPlatform.Invoke(() => (ViewModels.Navigation.VoucherViewModel)Top.BindingContext);
+            HeadlessPlatform.Invoke(() => vouchers.MyFirstCard = null);
+            GlobalSettings.ServerBaseUrl = "http://127.0.0.1:9";
+            await HeadlessPlatform.Invoke(() => vouchers.GetFirstCard());
+            var screen = phone.Do("tap RM10");
+            Assert.StartsWith("# My Vouchers", screen);
+            Assert.DoesNotContain("[busy]", screen);
+            Assert.DoesNotContain("[crash]", phone.Output);
         }
 
         [Fact]

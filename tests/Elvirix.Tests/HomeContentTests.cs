@@ -137,6 +137,9 @@ namespace Elvirix.Tests
             GlobalSettings.ServerBaseUrl = "http://127.0.0.1:9";
             phone.Do("tap Continue as Guest", "tab Contact Us");
             Assert.DoesNotContain("Mid Valley", phone.Screen);
+            // A pull while still offline keeps the empty list.
+            Assert.DoesNotContain("Mid Valley", phone.Do("pull"));
+            Assert.DoesNotContain("[crash]", phone.Output);
             GlobalSettings.ServerBaseUrl = server;
             phone.Do("pull");
             phone.WaitFor("Mid Valley | Address | LG-012, Mid Valley Megamall, Lingkaran Syed Putra, 59200 Kuala Lumpur | Call | 0322820001 | Email | midvalley@example.com | Whatsapp | 0322820001 | Operation Hour | Monday to Saturday | Mon - Sat: 10:00 - 22:00 | Sunday | Sun: 10:00 - 21:00");

@@ -15,7 +15,7 @@ namespace Elvirix.Tests
     /// <summary>
     /// One run of the app as a user has it: the server stand-in in-process on a free loopback port, the app's
     /// server setting pointed at it, fresh settings, the headless phone, and <c>new App()</c> as the launcher starts it.
-    /// What the phone shows besides the page (alerts, toasts, opened addresses) is in <see cref="Output"/>.
+    /// What the phone shows besides the page (alerts, toasts, opened addresses, crashes) is in <see cref="Output"/>.
     /// </summary>
     public sealed class PhoneSession : IAsyncDisposable
     {
@@ -29,7 +29,9 @@ namespace Elvirix.Tests
         static PhoneSession()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _settingsHome);
-            Console.SetOut(TextWriter.Synchronized(_output));
+            var output = TextWriter.Synchronized(_output);
+            Console.SetOut(output);
+            Console.SetError(output);
             HeadlessPlatform.Init();
         }
 
@@ -54,7 +56,7 @@ namespace Elvirix.Tests
 
         public string Screen => Phone.Screen.Text;
 
-        /// <summary>Alerts, toasts and opened addresses since the session started.</summary>
+        /// <summary>Alerts, toasts, opened addresses and "[crash]" lines since the session started.</summary>
         public string Output => _output.ToString().Substring(_outputStart);
 
         /// <summary>Performs the commands one by one, as typed on the phone stand-in; fails on one it cannot match.</summary>

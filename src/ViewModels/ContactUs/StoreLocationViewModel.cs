@@ -51,14 +51,21 @@ namespace Elvirix.Views.ContactUs
         public Task InitData() => LoadData();
 
         /// <summary>
-        /// A null result keeps the previous list.
+        /// A null result or a failed request keeps the previous list.
         /// </summary>
         public async Task LoadData()
         {
-            var stores = await _elvirixService.GetStoreInfo();
-            if (stores != null)
+            try
             {
-                Stores = new ObservableCollection<StoreInfo>(stores);
+                var stores = await _elvirixService.GetStoreInfo();
+                if (stores != null)
+                {
+                    Stores = new ObservableCollection<StoreInfo>(stores);
+                }
+            }
+            catch (Exception)
+            {
+
             }
         }
 

@@ -88,10 +88,18 @@ namespace Elvirix.ViewModels.Navigation
             if (parameters["IsLoadFirstCard"] != null && (bool)parameters["IsLoadFirstCard"])
             {
                 IsBusy = true;
-                // The card load runs on a worker thread, and IsBusy stays true until it finishes.
-                await Task.Run(async () => {
-                    await LoadFirstCard();
-                });
+                // The card load runs on a worker thread, and IsBusy stays true until it finishes or
+                // fails.
+                try
+                {
+                    await Task.Run(async () => {
+                        await LoadFirstCard();
+                    });
+                }
+                catch (Exception)
+                {
+
+                }
 
                 IsBusy = false;
             } 
@@ -102,8 +110,16 @@ namespace Elvirix.ViewModels.Navigation
                     var cardData = parameters["CardInfo"] as CardData;
                     if (cardData != null)
                     {
-                        // Off the UI thread, as BindCardData waits for the card details.
-                        await Task.Run(() => BindCardData(cardData));
+                        // Off the UI thread, as BindCardData waits for the card details. A failed
+                        // request leaves the page as far as it got.
+                        try
+                        {
+                            await Task.Run(() => BindCardData(cardData));
+                        }
+                        catch (Exception)
+                        {
+
+                        }
                     }
                     
                 }
@@ -118,7 +134,8 @@ namespace Elvirix.ViewModels.Navigation
         private void BindCardData(CardData cardData)
         {
             // Only the encrypted PIN is taken from this call. Reading Result at the end blocks
-            // until the request completes.
+            // until the request completes, so this runs off the UI thread and hands the bound
+            // properties to it.
             var myCardDetails = _elvirixService.GetMyCardDetails(cardData.CardNumber);
 
             List<BaseCardItemModel> cardDetails = new List<BaseCardItemModel>() {
@@ -133,9 +150,13 @@ namespace Elvirix.ViewModels.Navigation
                     CardNumber = cardData.CardNumber
                 }
             };
-            Cards = new ObservableCollection<BaseCardItemModel>(cardDetails);
-            CardInfo = cardData;
-            CardPinEnc = myCardDetails.Result.Card.CardPinEnc;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                Cards = new ObservableCollection<BaseCardItemModel>(cardDetails);
+                CardInfo = cardData;
+            });
+            var cardPinEnc = myCardDetails.Result.Card.CardPinEnc;
+            Device.BeginInvokeOnMainThread(() => CardPinEnc = cardPinEnc);
         }
         private async Task LoadFirstCard()
         {
@@ -258,13 +279,17 @@ namespace Elvirix.ViewModels.Navigation
         }
         public Command MyStampsCommand { get; set; }
         /// <summary>
-        /// Unlike the property-built commands, this command is created once in the constructor.
+        /// Unlike the property-built commands, this command is created once in the constructor. Like
+        /// them, it does nothing until a card is bound.
         /// </summary>
         async void MyStampsClicked(object obj)
         {
+            if (CardInfo != null)
+            {
                 NavigationParameters parameters = new NavigationParameters();
                 parameters.Add("CardNumber", CardInfo.CardNumber);
                 await NavigationService.NavigateAsync("StampPage", parameters);
+            }
         }
 
         /// <summary>

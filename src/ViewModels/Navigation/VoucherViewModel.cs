@@ -94,10 +94,14 @@ namespace Elvirix.ViewModels.Navigation
         public Xamarin.Forms.Command ItemSelectedCommand { get; set; }
         /// <summary>
         /// Tapping any voucher navigates with the first card's number; the tapped item is not read.
-        /// MyFirstCard is set only by GetFirstCard.
+        /// MyFirstCard is set only by GetFirstCard; until then a tap does nothing.
         /// </summary>
         async void ItemSelected(object obj)
         {
+            if (MyFirstCard == null)
+            {
+                return;
+            }
             NavigationParameters parameters = new NavigationParameters();
             parameters.Add("CardNumber", MyFirstCard.CardNumber);
             await NavigationService.NavigateAsync("VoucherBarPage", parameters);
@@ -105,22 +109,33 @@ namespace Elvirix.ViewModels.Navigation
 
         /// <summary>
         /// Fetches all of the member's cards and converts their logos, but keeps only the first
-        /// card. On an unsuccessful response, MyFirstCard keeps its previous value.
+        /// card. On an unsuccessful response or an exception, MyFirstCard keeps its previous value
+        /// and IsBusy is cleared.
         /// </summary>
         public async Task GetFirstCard()
         {
-            IsBusy = true;
-            var response = await _elvirixService.GetMyCards();
-            if (response != null && response.IsSuccess && response.HasCard)
+            try
             {
-                var cardData = response.Card.Mycard.CardData;
-                foreach (var item in cardData)
+                IsBusy = true;
+                var response = await _elvirixService.GetMyCards();
+                if (response != null && response.IsSuccess && response.HasCard)
                 {
-                    item.CardImage = ElvirixHelpers.GetImageSource(item.CardLogo);
+                    var cardData = response.Card.Mycard.CardData;
+                    foreach (var item in cardData)
+                    {
+                        item.CardImage = ElvirixHelpers.GetImageSource(item.CardLogo);
+                    }
+                    MyFirstCard = cardData.FirstOrDefault();
                 }
-                MyFirstCard = cardData.FirstOrDefault();
             }
-            IsBusy = false;
+            catch (Exception)
+            {
+
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
         public CardData MyFirstCard
         {

@@ -22,7 +22,7 @@ namespace Elvirix.Views.ContactUs
         {
             InitializeComponent();
             // InitData runs on a thread-pool thread and is not awaited, so the constructor returns
-            // before data loads and any exception stays inside the discarded task.
+            // before data loads; a failed request leaves the list empty until a pull reloads it.
             _ = Task.Run(async () => await _context.InitData());
         }
 
