@@ -24,7 +24,7 @@ namespace Elvirix
         public static string CategoriesEndpoint => ServerBaseUrl + "/wp-json/wp/v2/categories";
         public static string PostsByCategoryEndpoint => ServerBaseUrl + "/wp-json/wp/v2/posts";
         public static string StoreInfoEndpoint => ServerBaseUrl + "/api/stores";
-        public static string BaseNotificationEnpoint => ServerBaseUrl + "/notification";
+        public static string BaseNotificationEndpoint => ServerBaseUrl + "/notification";
 
         #endregion
 

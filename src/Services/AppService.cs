@@ -19,8 +19,7 @@ namespace Elvirix.Services
         public async Task<IEnumerable<Category>> GetAllCategories()
         {
             var endpoint = new UriBuilder(GlobalSettings.CategoriesEndpoint);
-            var response = await _requestService.GetAsync<IEnumerable<Category>>(endpoint.ToString());
-            return response;
+            return await _requestService.GetAsync<IEnumerable<Category>>(endpoint.ToString());
         }
 
         public async Task<IEnumerable<Post>> GetAllPostsByCategory(int? categoryId, int pageSize = 20)
@@ -61,15 +60,14 @@ namespace Elvirix.Services
         public async Task<IEnumerable<StoreInfo>> GetStoreInfo()
         {
             var endpoint = new UriBuilder(GlobalSettings.StoreInfoEndpoint);
-            var result = await _requestService.GetAsync<IEnumerable<StoreInfo>>(endpoint.ToString());
-            return result;
+            return await _requestService.GetAsync<IEnumerable<StoreInfo>>(endpoint.ToString());
         }
 
         /// <summary>
         /// Takes a full address instead of a configured endpoint; a malformed one makes UriBuilder
         /// throw, and that exception reaches the caller.
         /// </summary>
-        public async Task<UserInfo> GetStoreInfo(string userEndpoint)
+        public async Task<UserInfo> GetUserInfo(string userEndpoint)
         {
             var endpoint = new UriBuilder(userEndpoint);
             return await _requestService.GetAsync<UserInfo>(endpoint.ToString());

@@ -75,11 +75,11 @@ namespace Elvirix.Services
                 Memberid = loginResult.MemberID
             };
 
-            var resultLoginResult = await _requestService.PostAsync<BaseRequestModel, BaseResponseModel>(uri, body);
+            var response = await _requestService.PostAsync<BaseRequestModel, BaseResponseModel>(uri, body);
 
             // This is false when there is no response or the server reports failure. The stored
             // session is never cleared here.
-            return resultLoginResult != null && resultLoginResult.IsSuccess;
+            return response != null && response.IsSuccess;
         }
     }
 }

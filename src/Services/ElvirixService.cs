@@ -57,10 +57,9 @@ namespace Elvirix.Services
             return await _requestService.GetAsync<IEnumerable<StoreInfo>>(uri);
         }
         /// <summary>
-        /// This overload takes a full endpoint and returns user info rather than store info; it
-        /// differs from the parameterless one only by its argument.
+        /// Takes a full endpoint and returns the user info there.
         /// </summary>
-        public async Task<Models.Users.UserInfo> GetStoreInfo(string userEndpoint)
+        public async Task<Models.Users.UserInfo> GetUserInfo(string userEndpoint)
         {
             var uri = new UriBuilder(userEndpoint).ToString();
 
@@ -199,20 +198,19 @@ namespace Elvirix.Services
             // "no reply" apart from "no transactions".
             if (!string.IsNullOrEmpty(response))
             {
-                JObject allMessagesJson = JObject.Parse(response);
+                JObject responseJson = JObject.Parse(response);
                 List<CardTransactionDetail> cardTransactionDetails = new List<CardTransactionDetail>();
                 // The transaction map is read from the "Transaciton" key exactly as spelled here;
                 // if that key is absent the indexer yields null and the ToString call throws.
-                var requestedData = JObject.Parse(allMessagesJson["Transaciton"].ToString());
+                var requestedData = JObject.Parse(responseJson["Transaciton"].ToString());
                 foreach (var data in requestedData)
                 {
                     // Only entries whose key parses as an integer are kept as transactions; any
                     // other key in the map is skipped, so an object with no numeric keys gives an
                     // empty list rather than null.
-                    if (int.TryParse(data.Key, out var getID))
+                    if (int.TryParse(data.Key, out _))
                     {
-                        var existingUser = data.Value.ToObject<CardTransactionDetail>();                        
-                        cardTransactionDetails.Add(existingUser);
+                        cardTransactionDetails.Add(data.Value.ToObject<CardTransactionDetail>());
                     }
                 }
                 return cardTransactionDetails;
@@ -236,19 +234,18 @@ namespace Elvirix.Services
             var response = await _requestService.PostAsync<CardRequestModel>(uri, cardRequest);
             if (!string.IsNullOrEmpty(response))
             {
-                JObject allMessagesJson = JObject.Parse(response);
+                JObject responseJson = JObject.Parse(response);
                 List<CardStampTransactionDetail> cardTransactionDetails = new List<CardStampTransactionDetail>();
                 // Same "Transaciton" key and null behaviour as the plain transaction lookup; the
                 // two parsers must stay in step if the response shape changes.
-                var requestedData = JObject.Parse(allMessagesJson["Transaciton"].ToString());
+                var requestedData = JObject.Parse(responseJson["Transaciton"].ToString());
                 foreach (var data in requestedData)
                 {
                     // Non-numeric keys are dropped here too, keeping just the numbered stamp
                     // entries.
-                    if (int.TryParse(data.Key, out var getID))
+                    if (int.TryParse(data.Key, out _))
                     {
-                        var existingUser = data.Value.ToObject<CardStampTransactionDetail>();
-                        cardTransactionDetails.Add(existingUser);
+                        cardTransactionDetails.Add(data.Value.ToObject<CardStampTransactionDetail>());
                     }
                 }
                 return cardTransactionDetails;
@@ -340,7 +337,7 @@ namespace Elvirix.Services
         {
             // The archive endpoint is the notification base plus "/get_archive", with member_id
             // passed as the query string.
-            var uri = new UriBuilder(GlobalSettings.BaseNotificationEnpoint +"/get_archive")
+            var uri = new UriBuilder(GlobalSettings.BaseNotificationEndpoint +"/get_archive")
             {
                 Query = new { member_id = GlobalSettings.UserInfo?.MemberID }.GetQueryString()
             }.ToString();
@@ -351,7 +348,7 @@ namespace Elvirix.Services
         {
             // Device registration uses a GET to "/savetoken" with every value in the query string,
             // including the fixed version value.
-            var uri = new UriBuilder(GlobalSettings.BaseNotificationEnpoint + "/savetoken")
+            var uri = new UriBuilder(GlobalSettings.BaseNotificationEndpoint + "/savetoken")
             {
                 Query = new { member_id = GlobalSettings.UserInfo?.MemberID, device_no = deviceToken, device_type = deviceType, info = info, version = "1122" }.GetQueryString()
             }.ToString();

@@ -85,7 +85,7 @@ namespace Elvirix.ViewModels
                     Content = Post.content.rendered;
                     // Only the first author link is used. A null result leaves UserName and
                     // UserAvatar null.
-                    var info = await _elvirixService.GetStoreInfo(Post._links.author.FirstOrDefault()?.href);
+                    var info = await _elvirixService.GetUserInfo(Post._links.author.FirstOrDefault()?.href);
                     UserName = info?.name;
                     UserAvatar = info?.avatar_urls?.Avatar48;
                 }

@@ -13,6 +13,6 @@ namespace Elvirix.Services.Interfaces
         Task<IEnumerable<Post>> GetAllPostsByCategory(int? categoryId, int pageSize = 20);
         Task<IEnumerable<Post>> GetAllPosts(int page, int pageSize);
         Task<IEnumerable<StoreInfo>> GetStoreInfo();
-        Task<UserInfo> GetStoreInfo(string userEndpoint);
+        Task<UserInfo> GetUserInfo(string userEndpoint);
     }
 }

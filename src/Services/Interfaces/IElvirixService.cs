@@ -11,7 +11,7 @@ namespace Elvirix.Services.Interfaces
         Task<IEnumerable<Models.Categories.Category>> GetAllCategories();
         Task<IEnumerable<Post>> GetAllPostsByCategory(int? categoryId, int pageSize = 20);
         Task<IEnumerable<StoreInfo>> GetStoreInfo();
-        Task<Models.Users.UserInfo> GetStoreInfo(string userEndpoint);
+        Task<Models.Users.UserInfo> GetUserInfo(string userEndpoint);
         Task<CardResponseModel> GetMyCards();
         Task<MyProfileModel> GetMyProfile();
         Task<bool> ChangeCardPIN(string cardNumber, string newPIN);
