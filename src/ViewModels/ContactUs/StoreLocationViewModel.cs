@@ -8,7 +8,7 @@ using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
-namespace Elvirix.Views.ContactUs
+namespace Elvirix.ViewModels.ContactUs
 {
     /// <summary>
     /// The shop's stores (Contact Us tab): each store can be called, e-mailed, messaged on
@@ -84,7 +84,7 @@ namespace Elvirix.Views.ContactUs
             Device.OpenUri(new Uri(string.Format("mailto:{0}", email)));
         }
 
-        public void WhatappsCall(string telephone)
+        public void WhatsAppCall(string telephone)
         {
             Device.OpenUri(new Uri(string.Format("whatsapp://send/?phone={0}", telephone)));
         }

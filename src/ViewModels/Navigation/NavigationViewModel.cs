@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using Elvirix.Services.Interfaces;
-using Elvirix.Views.ContactUs;
+using Elvirix.ViewModels.ContactUs;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;

@@ -1,6 +1,7 @@
 using System;
 using Elvirix.Helpers;
 using Elvirix.Models;
+using Elvirix.ViewModels.ContactUs;
 using FFImageLoading.Forms;
 using Prism.Mvvm;
 using Syncfusion.XForms.Border;
@@ -74,11 +75,11 @@ namespace Elvirix.Views.ContactUs
             }
         }
 
-        private void Whatapps_Tapped(object sender, EventArgs e)
+        private void WhatsApp_Tapped(object sender, EventArgs e)
         {
             if (e is TappedEventArgs ee)
             {
-                _context.WhatappsCall(ee.Parameter.ToString());
+                _context.WhatsAppCall(ee.Parameter.ToString());
             }
         }
 
@@ -334,7 +335,7 @@ namespace Elvirix.Views.ContactUs
             Grid.SetRow(whatsappRow, 4);
             whatsappRow.SetDynamicResource(VisualElement.BackgroundColorProperty, "BasePageColor");
             var whatsappTap = new TapGestureRecognizer();
-            whatsappTap.Tapped += Whatapps_Tapped;
+            whatsappTap.Tapped += WhatsApp_Tapped;
             whatsappTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, "Telephone");
             whatsappRow.GestureRecognizers.Add(whatsappTap);
 

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Elvirix.ViewModels.Navigation;
-using Elvirix.Views.ContactUs;
+using Elvirix.ViewModels.ContactUs;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific.AppCompat;
