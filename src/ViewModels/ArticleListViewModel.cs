@@ -86,11 +86,11 @@ namespace Elvirix.ViewModels
             }
         }
 
-        public async Task GotoArticleDetailPage(Post posts)
+        public async Task GotoArticleDetailPage(Post post)
         {
             NavigationParameters navigationParameters = new NavigationParameters();
             // The key "Post" must match the key ArticleDetailViewModel reads in OnNavigatedTo.
-            navigationParameters.Add("Post", posts);
+            navigationParameters.Add("Post", post);
             await NavigationService.NavigateAsync("ArticleDetailPage", navigationParameters);
         }
 

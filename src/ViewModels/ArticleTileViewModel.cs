@@ -145,7 +145,7 @@ namespace Elvirix.ViewModels
         /// <summary>
         /// The "promotion" category has its own page.
         /// </summary>
-        public async Task GotoOrdersPage()
+        public async Task GotoPromotionPage()
         {
             await NavigationService.NavigateAsync("PromotionPage");
         }

@@ -159,17 +159,17 @@ namespace Elvirix.ViewModels
             // The busy flag covers only the lookup call and is cleared before any navigation or
             // alert.
             IsBusy = true;
-            var emailUserNameList = await _elvirixService.GetEmailUserNameLookups(IDNo, MobileNumber);
+            var lookupResponse = await _elvirixService.GetEmailUserNameLookups(IDNo, MobileNumber);
             IsBusy = false;
 
             // Navigation needs a success flag and at least one e-mail. A successful call with a
             // null or empty list shows the same alert as a failed one.
-            if (emailUserNameList.IsSuccess && emailUserNameList.Emails != null && emailUserNameList.Emails.Any())
+            if (lookupResponse.IsSuccess && lookupResponse.Emails != null && lookupResponse.Emails.Any())
             {
-                NavigationParameters retrievePasswordParams = new NavigationParameters();
+                NavigationParameters parameters = new NavigationParameters();
                 // The service's list is passed as-is under the "Emails" key.
-                retrievePasswordParams.Add("Emails", emailUserNameList.Emails);
-                await NavigationService.NavigateAsync("RetrieveEmailPage", retrievePasswordParams);
+                parameters.Add("Emails", lookupResponse.Emails);
+                await NavigationService.NavigateAsync("RetrieveEmailPage", parameters);
             }
             else
             {

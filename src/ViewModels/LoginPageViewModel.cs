@@ -52,7 +52,7 @@ namespace Elvirix.ViewModels
             SkipLoginCommand = new Command(SkipLoginClicked);
             SignUpCommand = new Command(SignUpClicked);
             ForgotPasswordCommand = new Command(ForgotPasswordClicked);
-            ICLoginCommand = new Command(ICLoggedIn);
+            ICLoginCommand = new Command(ICLoginClicked);
         }
 
         public override void OnNavigatedTo(INavigationParameters parameters)
@@ -268,7 +268,7 @@ namespace Elvirix.ViewModels
             await NavigationService.NavigateAsync("RetrievePasswordPage");
         }
 
-        private async void ICLoggedIn(object obj)
+        private async void ICLoginClicked(object obj)
         {
             await NavigationService.NavigateAsync("ICLoginPage");
         }

@@ -523,11 +523,11 @@ namespace Elvirix.Views
                 // Parameter must be a Post; any other type makes the cast yield null and reading
                 // slug throws.
                 var slug = (tappedEvent.Parameter as Models.Posts.Post).slug;
-                // The "promotion" slug opens the orders page and "outlet" the store locations
+                // The "promotion" slug opens the promotion page and "outlet" the store locations
                 // instead of an article list.
                 if (slug == "promotion")
                 {
-                    await _context.GotoOrdersPage();
+                    await _context.GotoPromotionPage();
                 }
                 else if (slug == "outlet")
                 {

@@ -72,7 +72,7 @@ namespace Elvirix.Tests
             HeadlessPlatform.Invoke(() => card.MyStampsCommand.Execute(null));
             Assert.Contains("Bakery Stamp Card\n7 of 8", phone.WaitFor("Free Gift: 1 free coffee"));
             phone.Do("back");
-            HeadlessPlatform.Invoke(() => card.ViewProgrameCommand.Execute(null));
+            HeadlessPlatform.Invoke(() => card.ViewProgramCommand.Execute(null));
             phone.WaitFor("[web: https://www.rewards-shop.example]");
         }
 

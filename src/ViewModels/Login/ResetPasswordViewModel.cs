@@ -13,7 +13,7 @@ namespace Elvirix.ViewModels.Login
     [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class ResetPasswordViewModel : BaseViewModel
     {
-        public ResetPasswordViewModel(INavigationService navigationService, IAuthenticationService authenticationService, IElvirixService qlikAppService) : base(navigationService, authenticationService)
+        public ResetPasswordViewModel(INavigationService navigationService, IAuthenticationService authenticationService, IElvirixService elvirixService) : base(navigationService, authenticationService)
         {
             SubmitCommand = new Command(SubmitClicked);
             SignUpCommand = new Command(SignUpClicked);

@@ -105,7 +105,7 @@ namespace Elvirix.ViewModels.Navigation
             } 
             else
             {
-                if (parameters != null && (object)parameters["CardInfo"] != null)
+                if (parameters != null && parameters["CardInfo"] != null)
                 {
                     var cardData = parameters["CardInfo"] as CardData;
                     if (cardData != null)
@@ -229,14 +229,14 @@ namespace Elvirix.ViewModels.Navigation
             }
         }
         
-        public Command ViewProgrameCommand
+        public Command ViewProgramCommand
         {
             get
             {
-                return new Xamarin.Forms.Command(async () => await ViewPrograme());
+                return new Xamarin.Forms.Command(async () => await ViewProgram());
             }
         }
-        private async Task ViewPrograme()
+        private async Task ViewProgram()
         {
             await NavigationService.NavigateAsync("LoyaltyProgramPage");
         }

@@ -26,7 +26,7 @@ namespace Elvirix.ViewModels.Onboarding
     public class OnBoardingGradientViewModel : BaseViewModel
     {
         private IElvirixService _elvirixService;
-        private ObservableCollection<Post> _posts;
+        private ObservableCollection<Post> _sliders;
 
         public ICommand SkipCommand { get; set; }
 
@@ -100,11 +100,11 @@ namespace Elvirix.ViewModels.Onboarding
             Task.Run(async () =>
             {
                 IsBusy = true;
-                var cat = await _elvirixService.GetAllPostsByCategory(ElvirixHelpers.GetCategoryId(GlobalSettings.Slug.Walkthrough), 20);
+                var posts = await _elvirixService.GetAllPostsByCategory(ElvirixHelpers.GetCategoryId(GlobalSettings.Slug.Walkthrough), 20);
 
-                if (cat != null)
+                if (posts != null)
                 {
-                    Sliders = new ObservableCollection<Post>(cat.ToList());
+                    Sliders = new ObservableCollection<Post>(posts.ToList());
                 }
 
                 IsBusy = false;
@@ -113,10 +113,10 @@ namespace Elvirix.ViewModels.Onboarding
 
         public ObservableCollection<Post> Sliders
         {
-            get { return _posts; }
+            get { return _sliders; }
             set
             {
-                SetProperty(ref _posts, value);
+                SetProperty(ref _sliders, value);
             }
         }
 
