@@ -290,7 +290,7 @@ namespace Elvirix.Views
 
             articlesSlider = new AspectRatioSlider
             {
-                BackgroundColor = new Color(1, 1, 1, 1),
+                BackgroundColor = Color.White,
                 HeightRequest = 220,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Content = sliders

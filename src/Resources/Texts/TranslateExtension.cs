@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 namespace Elvirix.Resources.Texts
 {
     /// <summary>
-    /// {tranlator:Translate Key} or {tranlator:Translate Text=Key}.
+    /// {translator:Translate Key} or {translator:Translate Text=Key}.
     /// </summary>
     [ContentProperty(nameof(Text))]
     public class TranslateExtension : IMarkupExtension

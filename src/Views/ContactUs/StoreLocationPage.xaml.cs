@@ -59,35 +59,35 @@ namespace Elvirix.Views.ContactUs
 
         private void OnOpenGetDirection_Tapped(object sender, EventArgs e)
         {
-            if (e is TappedEventArgs ee)
+            if (e is TappedEventArgs tappedEvent)
             {
-                var storeInfo = ee.Parameter as StoreInfo;
+                var storeInfo = tappedEvent.Parameter as StoreInfo;
                 _context.OpenGetDirections(storeInfo);
             }
         }
         private void OnCall_Tapped(object sender, EventArgs e)
         {
-            if (e is TappedEventArgs ee)
+            if (e is TappedEventArgs tappedEvent)
             {
                 // The gesture's CommandParameter must be non-null, because ToString is called on
                 // it directly.
-                _context.Call(ee.Parameter.ToString());
+                _context.Call(tappedEvent.Parameter.ToString());
             }
         }
 
         private void WhatsApp_Tapped(object sender, EventArgs e)
         {
-            if (e is TappedEventArgs ee)
+            if (e is TappedEventArgs tappedEvent)
             {
-                _context.WhatsAppCall(ee.Parameter.ToString());
+                _context.WhatsAppCall(tappedEvent.Parameter.ToString());
             }
         }
 
         private void OnEmail_Tapped(object sender, EventArgs e)
         {
-            if (e is TappedEventArgs ee)
+            if (e is TappedEventArgs tappedEvent)
             {
-                _context.Email(ee.Parameter.ToString());
+                _context.Email(tappedEvent.Parameter.ToString());
             }
         }
 

@@ -16,7 +16,7 @@ namespace Elvirix.Views.Navigation
         /// if another view model type is wired to this page.
         /// </summary>
         private NavigationViewModel _context => (NavigationViewModel)this.BindingContext;
-        private StoreLocationViewModel _context1 => (StoreLocationViewModel)this.BindingContext;
+        private StoreLocationViewModel _storeLocationContext => (StoreLocationViewModel)this.BindingContext;
         public BottomNavigationPage()
 		{
 			InitializeComponent();
