@@ -42,12 +42,12 @@ namespace Elvirix.Services
                 return null;
             // The query is built with per_page set from pageSize, e.g. category 7 with the default
             // gives categories=7&per_page=20.
-            var request = new UriBuilder(GlobalSettings.PostsByCategoryEndpoint)
+            var uri = new UriBuilder(GlobalSettings.PostsByCategoryEndpoint)
             {
                 Query = string.Format("?categories={0}&per_page={1}", categoryId.Value, pageSize)
             }.ToString();
 
-            return await _requestService.GetAsync<IEnumerable<Post>>(request);
+            return await _requestService.GetAsync<IEnumerable<Post>>(uri);
         }
                
         public async Task<IEnumerable<StoreInfo>> GetStoreInfo()

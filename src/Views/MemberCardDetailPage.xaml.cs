@@ -15,12 +15,12 @@ namespace Elvirix.Views
         /// Cast runs on every access and throws if BindingContext holds another type.
         /// </summary>
         MemberCardDetailViewModel _context => (MemberCardDetailViewModel)BindingContext;
-        MemberCardDetailPage _Page;
+        MemberCardDetailPage _page;
 
         public MemberCardDetailPage()
         {
             InitializeComponent();
-            _Page = this;
+            _page = this;
             this.Title = "Profile";
             // Each carousel item gets a fresh view tree from its template, and its source-less
             // bindings resolve against that item.
